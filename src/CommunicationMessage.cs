@@ -92,7 +92,6 @@ namespace Biz.Common.TerminalProccessCommunication
                 // one byte.
                 this.Body = MessageEncoding.GetBytes(message);
                 this.Header = new MessageHeader(this.Body.Length, type);
-                this.Header.BodyLength = this.Body.Length;
             }
 
             /// <summary>
